@@ -299,10 +299,10 @@ namespace LanroZo
                     bRetVal = RetrieveListByID_Contact(guidArray);
                     break;
                 case 'H':
-                    bRetVal = RetrieveListByID_Note(guidArray);
+                    bRetVal = RetrieveListByID_History(guidArray);
                     break;
                 case 'N':
-                    bRetVal = RetrieveListByID_History(guidArray);
+                    bRetVal = RetrieveListByID_Note(guidArray);
                     break;
                 case 'G':
                     bRetVal = RetrieveListByID_Group(guidArray);
@@ -563,7 +563,12 @@ namespace LanroZo
             switch(m_cType)
             {
                 case 'P':
+                    break;
                 case 'N':
+                    NoteSortCriteria[] nsortCriteria = new NoteSortCriteria[1];
+                    nsortCriteria[0] = (NoteSortCriteria) sortCriteria;
+                    m_nList = m_ActFW.Notes.GetNotes(nsortCriteria, opp);
+                    bRetVal = true;
                     break;
             }
             return bRetVal;
@@ -704,6 +709,7 @@ namespace LanroZo
             sortCriteriaArray[0] = sortCriteria;
 
             m_cList = m_ActFW.Contacts.GetSecondaryContacts(sortCriteriaArray,cParent);
+            bRetVal = true;
 
             return bRetVal;
         }
@@ -730,7 +736,7 @@ namespace LanroZo
         //====================================================
         public bool RetrieveActivityInstanceList(SortCriteria sortCriteria, IFilterCriteria[] filterCriteria, DateTime dtStart, DateTime dtEnd)
         {
-            return true;
+            return RetrieveList(sortCriteria, filterCriteria, null, dtStart, dtEnd);
         }
 
         //=====================================================
@@ -738,6 +744,7 @@ namespace LanroZo
         //=====================================================
         public void Logon(string sPadFile, string sUserName, string sPassword)
         {
+            m_ActFW.LogOn(sPadFile, sUserName, sPassword);
         }
 
         //===========================================================
@@ -816,6 +823,16 @@ namespace LanroZo
         //===========================================================
         private NoteList GetNoteList(SortCriteria sortCriteria, IFilterCriteria [] filterCriteria, Group gGroup)
         {
+            NoteSortCriteria[] nsortCriteria = new NoteSortCriteria[1];
+            nsortCriteria[0] = (NoteSortCriteria) sortCriteria;
+
+            m_nList = null;
+
+            if(gGroup == null)
+                m_nList = m_ActFW.Notes.GetNotes(nsortCriteria);
+            else
+                m_nList = m_ActFW.Notes.GetNotes(nsortCriteria, gGroup, AggregationType.ExcludeHierarchy, null, false);
+
             return m_nList;
         }
 
@@ -824,6 +841,16 @@ namespace LanroZo
         //===========================================================
         private HistoryList GetHistoryList(SortCriteria sortCriteria, IFilterCriteria[] filterCriteria, Group gGroup)
         {
+            HistorySortCriteria[] hsortCriteria = new HistorySortCriteria[1];
+            hsortCriteria[0] = (HistorySortCriteria) sortCriteria;
+
+            m_hList = null;
+
+            if(gGroup == null)
+                m_hList = m_ActFW.Histories.GetHistories(hsortCriteria);
+            else
+                m_hList = m_ActFW.Histories.GetHistories(hsortCriteria, gGroup, AggregationType.ExcludeHierarchy, null, false);
+
             return m_hList;
         }
 
@@ -975,12 +1002,18 @@ namespace LanroZo
         //=============================================
         private bool RetrieveListByID_Note(Guid [] guidArray)
         {
+            m_nList = null;
+
+            m_nList = m_ActFW.Notes.GetNotesByID(null,guidArray);
             return true;
         }
 
         //=============================================
         private bool RetrieveListByID_History(Guid [] guidArray)
         {
+            m_hList = null;
+
+            m_hList = m_ActFW.Histories.GetHistoriesByID(null,guidArray);
             return true;
         }
 

@@ -47,7 +47,17 @@ namespace Act.Framework.Notes
     {
         internal ActFramework m_ActFW;
 
-        // the notes linked to a contact
+        public NoteList GetNotes(NoteSortCriteria[] sortCriteria)
+        {
+            return new NoteList(m_ActFW, null, sortCriteria, null);
+        }
+
+        public NoteList GetNotesByID(NoteSortCriteria[] sortCriteria, Guid[] guidArray)
+        {
+            return new NoteList(m_ActFW, ActFramework.IdIn(guidArray), sortCriteria, null);
+        }
+
+        // the notes linked to a contact or an opportunity
         public NoteList GetNotes(NoteSortCriteria[] sortCriteria, ActRecord rRecord)
         {
             return new NoteList(m_ActFW, rRecord.Parents(), sortCriteria, null);
@@ -68,7 +78,7 @@ namespace Act.Framework.Notes
             Guid gGuid = Guid.NewGuid();
             m_ActFW.Execute("INSERT INTO NOTE (ID, NOTETEXT) VALUES ($p0, $p1)", gGuid.ToString(), sNoteText);
 
-            Note nNote = new NoteList(m_ActFW, ActFramework.IdIn(new Guid[] { gGuid }), null, null)[0];
+            Note nNote = GetNotesByID(null, new Guid[] { gGuid })[0];
             nNote.ContactList = cList;
             return nNote;
         }
@@ -116,6 +126,16 @@ namespace Act.Framework.Histories
     {
         internal ActFramework m_ActFW;
 
+        public HistoryList GetHistories(HistorySortCriteria[] sortCriteria)
+        {
+            return new HistoryList(m_ActFW, null, sortCriteria, null);
+        }
+
+        public HistoryList GetHistoriesByID(HistorySortCriteria[] sortCriteria, Guid[] guidArray)
+        {
+            return new HistoryList(m_ActFW, ActFramework.IdIn(guidArray), sortCriteria, null);
+        }
+
         // the histories linked to a contact
         public HistoryList GetHistories(HistorySortCriteria[] sortCriteria, ActRecord rRecord)
         {
@@ -138,7 +158,7 @@ namespace Act.Framework.Histories
             Guid gGuid = Guid.NewGuid();
             m_ActFW.Execute("INSERT INTO HISTORY (ID, REGARDING) VALUES ($p0, $p1)", gGuid.ToString(), sRegarding);
 
-            History hHistory = new HistoryList(m_ActFW, ActFramework.IdIn(new Guid[] { gGuid }), null, null)[0];
+            History hHistory = GetHistoriesByID(null, new Guid[] { gGuid })[0];
             hHistory.ContactList = cList;
             return hHistory;
         }

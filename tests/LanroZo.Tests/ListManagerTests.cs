@@ -13,9 +13,8 @@ namespace LanroZo.Tests
         [Fact]
         public void RetrieveList_ListsTheContacts()
         {
-            ActFramework ActFW = new ActFramework();
-            ActFW.LogOn(TestPad.Make(), "chris", "secret");
-            ListManager lm = new ListManager(ActFW, 'C');
+            ListManager lm = new ListManager(new ActFramework(), 'C');
+            lm.Logon(TestPad.Make(), "chris", "secret");
 
             Assert.True(lm.RetrieveList());
             Assert.Equal(3, lm.Count);
