@@ -8,7 +8,7 @@ namespace LanroZo.Tests
     //===========================================
     // TestPad
     // - a PAD file made from schema.sql in a temp file, with the rows the tests read;
-    //   '#nn' stands for the GUID Id(nn)
+    //   in SQL, '#nn' stands for the GUID Id(nn)
     //===========================================
     static class TestPad
     {
@@ -33,15 +33,19 @@ INSERT INTO LINK VALUES ('#21', '#01'), ('#21', '#31'), ('#11', '#01'), ('#11', 
         public static string Make()
         {
             string sPadFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pad");
+            Execute(sPadFile, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "schema.sql")) + DATA);
+            return sPadFile;
+        }
+
+        public static void Execute(string sPadFile, string sSql)
+        {
             using (SqliteConnection conn = new SqliteConnection("Data Source=" + sPadFile))
             {
                 conn.Open();
                 SqliteCommand cmd = conn.CreateCommand();
-                cmd.CommandText = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "schema.sql"))
-                    + Regex.Replace(DATA, "#(\\d\\d)", m => Id(int.Parse(m.Groups[1].Value)).ToString());
+                cmd.CommandText = Regex.Replace(sSql, "#(\\d\\d)", m => Id(int.Parse(m.Groups[1].Value)).ToString());
                 cmd.ExecuteNonQuery();
             }
-            return sPadFile;
         }
     }
 }
