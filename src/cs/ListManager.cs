@@ -795,7 +795,7 @@ namespace LanroZo
             if(gGroup == null)
                 m_aList = m_ActFW.Activities.GetTaskListItems(aSortCriteria, aFilters, dtStart, dtMax, FirstInstanceRestriction.First, false);
             else
-                m_aList = m_ActFW.Activities.GetTaskListItems(aSortCriteria, aFilters, dtStart, dtMax, FirstInstanceRestriction.First, false);
+                m_aList = m_ActFW.Activities.GetTaskListItems(aSortCriteria, aFilters, dtStart, dtMax, FirstInstanceRestriction.First, false, gGroup);
 
             return m_aList;
 

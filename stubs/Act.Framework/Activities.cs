@@ -96,13 +96,15 @@ namespace Act.Framework.Activities
 
         //===========================================
         // GetTaskListItems
-        // - the activities that are not events, with STARTTIME in [dtStart, dtEnd)
+        // - the activities that are not events, with STARTTIME in [dtStart, dtEnd); of gGroup when it is given
         //===========================================
         public ActivityList GetTaskListItems(ActivitySortCriteria sortCriteria, IActivityFilterCriteria[] filterCriteria, DateTime dtStart, DateTime dtEnd,
-            FirstInstanceRestriction restriction, bool bFlag)
+            FirstInstanceRestriction restriction, bool bFlag, Group gGroup = null)
         {
             string sWhere = "ISEVENT = 0 AND STARTTIME >= '" + dtStart.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture)
                 + "' AND STARTTIME < '" + dtEnd.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture) + "'";
+            if (gGroup != null)
+                sWhere += " AND " + gGroup.Parents();
             return new ActivityList(m_ActFW, sWhere, new SortCriteria[] { sortCriteria }, filterCriteria);
         }
 

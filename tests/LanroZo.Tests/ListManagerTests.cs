@@ -109,7 +109,7 @@ namespace LanroZo.Tests
         [InlineData('C', 22, new int[] { 2 })]
         [InlineData('N', 21, new int[] { 51 })]
         [InlineData('H', 21, new int[] { 61 })]
-        [InlineData('A', 21, new int[] { 42, 41 })]
+        [InlineData('A', 21, new int[] { 41 })]
         [InlineData('G', 21, new int[] { 21, 22 })]
         [InlineData('O', 21, new int[] { 31 })]
         [InlineData('Y', 21, new int[] { 11 })]
