@@ -883,7 +883,10 @@ namespace LanroZo
             SortCriteria[] sortCriteriaArray = new SortCriteria[1];
             sortCriteriaArray[0] = sortCriteria;
 
-            m_oList = m_ActFW.Opportunities.GetOpportunities(sortCriteriaArray, filterCriteria);
+            if(gGroup == null)
+                m_oList = m_ActFW.Opportunities.GetOpportunities(sortCriteriaArray, filterCriteria);
+            else
+                m_oList = gGroup.GetOpportunities(sortCriteriaArray);
 
             return m_oList;
         }
@@ -897,7 +900,10 @@ namespace LanroZo
             SortCriteria[] sortCriteriaArray = new SortCriteria[1];
             sortCriteriaArray[0] = sortCriteria;
 
-            m_yList = m_ActFW.Companies.GetCompanies(sortCriteriaArray, filterCriteria);
+            if(gGroup == null)
+                m_yList = m_ActFW.Companies.GetCompanies(sortCriteriaArray, filterCriteria);
+            else
+                m_yList = gGroup.GetCompanies(sortCriteriaArray);
 
             return m_yList;
         }

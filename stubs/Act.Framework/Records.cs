@@ -3,6 +3,7 @@
 // src/cs alone.
 using System;
 
+using Act.Framework.Companies;
 using Act.Framework.ComponentModel;
 using Act.Framework.Contacts;
 using Act.Framework.Groups;
@@ -117,6 +118,10 @@ namespace Act.Framework.Groups
         public OpportunityList GetOpportunities(SortCriteria[] sortCriteria)
         {
             return new OpportunityList(m_ActFW, Children(), sortCriteria, null);
+        }
+        public CompanyList GetCompanies(SortCriteria[] sortCriteria)
+        {
+            return new CompanyList(m_ActFW, Children(), sortCriteria, null);
         }
         public ContactList GetStaticContacts(SortCriteria[] sortCriteria)
         {

@@ -10,7 +10,7 @@ CREATE TABLE ACTIVITY (ID TEXT PRIMARY KEY, REGARDING TEXT, STARTTIME TEXT NOT N
     ISCLEARED INTEGER NOT NULL DEFAULT 0, ISEVENT INTEGER NOT NULL DEFAULT 0);
 CREATE TABLE NOTE (ID TEXT PRIMARY KEY, NOTETEXT TEXT);
 CREATE TABLE HISTORY (ID TEXT PRIMARY KEY, REGARDING TEXT);
--- every association: group to contact (static member) and to opportunity, company to contact and to
--- opportunity, note and history to contact, company, group and opportunity, activity to group,
--- contact to secondary contact
+-- every association: group to contact (static member), to opportunity and to company, company to
+-- contact and to opportunity, note and history to contact, company, group and opportunity, activity
+-- to group, contact to secondary contact
 CREATE TABLE LINK (PARENT TEXT NOT NULL, CHILD TEXT NOT NULL, PRIMARY KEY (PARENT, CHILD));

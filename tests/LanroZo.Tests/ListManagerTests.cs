@@ -81,8 +81,8 @@ namespace LanroZo.Tests
         [InlineData('N', new int[] { 51 })]
         [InlineData('H', new int[] { 61 })]
         [InlineData('G', new int[] { 21, 22 })]
-        [InlineData('O', new int[] { 31 })]
-        [InlineData('Y', new int[] { 11 })]
+        [InlineData('O', new int[] { 31, 32 })]
+        [InlineData('Y', new int[] { 11, 12 })]
         [InlineData('E', new int[] { 44 })]
         public void RetrieveList_ListsEveryRecordOfTheType(char cType, int[] aIds)
         {
@@ -173,8 +173,8 @@ namespace LanroZo.Tests
         [Theory]
         [InlineData('C', "INSERT INTO CONTACT VALUES ('#09', 'Dee')", 4)]
         [InlineData('G', "INSERT INTO GRP VALUES ('#09', 'New', NULL)", 3)]
-        [InlineData('O', "INSERT INTO OPPORTUNITY VALUES ('#09', 'New')", 2)]
-        [InlineData('Y', "INSERT INTO COMPANY VALUES ('#09', 'New')", 2)]
+        [InlineData('O', "INSERT INTO OPPORTUNITY VALUES ('#09', 'New')", 3)]
+        [InlineData('Y', "INSERT INTO COMPANY VALUES ('#09', 'New')", 3)]
         [InlineData('g', "UPDATE CONTACT SET NAME = 'Rob' WHERE ID = '#02'", 0)]
         public void RefreshData_ReadsTheDatabaseAgain(char cType, string sSql, int iCount)
         {

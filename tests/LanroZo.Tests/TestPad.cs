@@ -15,14 +15,14 @@ namespace LanroZo.Tests
         const string DATA = @"
 INSERT INTO USERS VALUES ('chris', 'secret');
 INSERT INTO CONTACT VALUES ('#01', 'Ann'), ('#02', 'Bob'), ('#03', 'Cid');
-INSERT INTO COMPANY VALUES ('#11', 'Acme');
+INSERT INTO COMPANY VALUES ('#11', 'Acme'), ('#12', 'Bolt');
 INSERT INTO GRP VALUES ('#21', 'Sales', NULL), ('#22', 'B names', 'C.NAME LIKE ''B%''');
-INSERT INTO OPPORTUNITY VALUES ('#31', 'Deal');
+INSERT INTO OPPORTUNITY VALUES ('#31', 'Deal'), ('#32', 'Bid');
 INSERT INTO ACTIVITY VALUES ('#41', 'Call', '2026-03-02 09:00', 0, 0), ('#42', 'Lunch', '2026-03-01 12:00', 0, 0),
     ('#43', 'Done', '2026-02-01 10:00', 1, 0), ('#44', 'Fair', '2026-04-01 00:00', 0, 1);
 INSERT INTO NOTE VALUES ('#51', 'Met Ann');
 INSERT INTO HISTORY VALUES ('#61', 'Called Ann');
-INSERT INTO LINK VALUES ('#21', '#01'), ('#21', '#31'), ('#11', '#01'), ('#11', '#31'), ('#41', '#21'), ('#01', '#03'),
+INSERT INTO LINK VALUES ('#21', '#01'), ('#21', '#31'), ('#21', '#11'), ('#11', '#01'), ('#11', '#31'), ('#41', '#21'), ('#01', '#03'),
     ('#51', '#01'), ('#51', '#11'), ('#51', '#21'), ('#51', '#31'), ('#61', '#01'), ('#61', '#11'), ('#61', '#21'), ('#61', '#31');";
 
         public static Guid Id(int iNumber)
