@@ -771,13 +771,13 @@ namespace LanroZo
                 aSortCriteria = (ActivitySortCriteria) sortCriteria;
             else
             {
-                fd = (ActivityFieldDescriptor) m_ActFW.Activities.GetFieldDescriptor("STARTTIME");
+                fd = m_ActFW.Activities.GetFieldDescriptor("STARTTIME");
                 aSortCriteria = new ActivitySortCriteria(fd, System.ComponentModel.ListSortDirection.Ascending);
             }
 
             if(filterCriteria == null || filterCriteria.Length == 0 || filterCriteria[0] == null)
             {
-                fd = (ActivityFieldDescriptor) m_ActFW.Activities.GetFieldDescriptor("ISCLEARED");
+                fd = m_ActFW.Activities.GetFieldDescriptor("ISCLEARED");
                 aFilters = new IActivityFilterCriteria[1];
                 aFilters[0] = new ActivityComparisonFilterCriteria(fd,Act.Framework.ComparisonFilterCriteria.Operation.Equality,false);
             }
