@@ -616,9 +616,7 @@ namespace LanroZo
             if(m_cType != 'C')	//Contact
                 return null;
 
-            Guid sfID = Guid.Empty;
-
-            History hHistory = m_ActFW.Histories.CreateHistory(m_cList, sfID, hType, bIsPrivate, 
+            History hHistory = m_ActFW.Histories.CreateHistory(m_cList, Guid.Empty, hType, bIsPrivate, 
                 dtDisplayDate, dtDisplayDate, sNoteText, "", null);
             return hHistory;
         }
@@ -790,12 +788,10 @@ namespace LanroZo
 
             m_aList = null;
 
-            DateTime dtStart = dtMin;
-
             if(gGroup == null)
-                m_aList = m_ActFW.Activities.GetTaskListItems(aSortCriteria, aFilters, dtStart, dtMax, FirstInstanceRestriction.First, false);
+                m_aList = m_ActFW.Activities.GetTaskListItems(aSortCriteria, aFilters, dtMin, dtMax, FirstInstanceRestriction.First, false);
             else
-                m_aList = m_ActFW.Activities.GetTaskListItems(aSortCriteria, aFilters, dtStart, dtMax, FirstInstanceRestriction.First, false, gGroup);
+                m_aList = m_ActFW.Activities.GetTaskListItems(aSortCriteria, aFilters, dtMin, dtMax, FirstInstanceRestriction.First, false, gGroup);
 
             return m_aList;
 
